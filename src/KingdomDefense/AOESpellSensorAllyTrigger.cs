@@ -1,0 +1,36 @@
+using UnityEngine;
+
+namespace KingdomDefense
+{
+    /// <summary>
+    /// Forwards trigger enter and exit events from an ally sensor collider to the unit script on
+    /// this object or a parent.
+    /// </summary>
+    class AOESpellSensorAllyTrigger : MonoBehaviour
+    {
+        private GameBaseUnitScript parentGameBaseScript;
+
+        // Use this for initialization
+        private void Start()
+        {
+            parentGameBaseScript = this.gameObject.GetComponentInParent<GameBaseUnitScript>();
+        }
+
+        // Update is called once per frame
+        private void Update()
+        {
+
+        }
+
+        protected void OnTriggerEnter(Collider collid)
+        {
+            // If no unit script was found, the event is ignored.
+            if (parentGameBaseScript) parentGameBaseScript.OnAOESpellEnter_AllySensor(collid);
+        }
+
+        protected void OnTriggerExit(Collider collid)
+        {
+            if (parentGameBaseScript) parentGameBaseScript.OnAOESpellExit_AllySensor(collid);
+        }
+    }
+} // Namespace

@@ -1,0 +1,12 @@
+namespace KingdomDefense
+{
+    /// <summary>
+    /// Groups attack abilities that have a cooldown; it adds no behaviour.
+    /// </summary>
+    public abstract class AttackAbilityWithCoolDown : AttackAbility
+    {
+        protected AttackAbilityWithCoolDown()
+        {
+        }
+    }
+}
