@@ -36,6 +36,7 @@ namespace KingdomDefense
         public GameBaseUnitScript _gameUnitscript;
         public GameManager _gameManager;
         public SpellDocument _spellDoc;
+        protected static bool IsDead(GameObject go) { return GameBaseUnitScript.IsDead(go); }
         /// <summary>
         /// Re-arms a spell for reuse: shows its particles again and destroys any temporary objects
         /// (such as clones) left from the last use.

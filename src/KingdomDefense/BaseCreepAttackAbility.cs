@@ -8,6 +8,7 @@ namespace KingdomDefense
     class BaseCreepAttackAbility : AttackAbility
     {
         protected bool _showParticle = true;
+        protected Vector3 _particleOffSet;
 
         protected override void Update()
         {

@@ -368,7 +368,7 @@ namespace KingdomDefense
                     transform.LookAt(target);
 
                     // damage the enemy unit directly from here
-					GameBaseUnitScript_bk closestEnemyUnitObject = closestEnemyObject.GetComponent<GameBaseUnitScript_bk>();                           
+					BaseUnitScript closestEnemyUnitObject = closestEnemyObject.GetComponent<BaseUnitScript>();                           
                     if (closestEnemyUnitObject != null)
 					{
 					    closestEnemyUnitObject.HealthDamage(attackDamage);

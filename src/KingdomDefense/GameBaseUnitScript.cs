@@ -746,7 +746,7 @@ namespace KingdomDefense
             if (_prefabName == "BoxerDimple")
                 print("current clip length end frame = " + _animator.GetCurrentAnimatorStateInfo(0).length);
         }
-        protected void SetEnableNav(bool enableNav, bool enableNabObs)
+        protected void SetEnableNav(bool enableNav, bool enableNabObs = false)
         {
             // Overridden units never use nav; both agent and obstacle are forced off whatever is
             // requested.

@@ -1,0 +1,9 @@
+namespace KingdomDefense
+{
+    public enum DebugMode
+    {
+        None,
+        Disable,
+        ShowAttack
+    }
+}

@@ -1,0 +1,8 @@
+namespace KingdomDefense
+{
+    public enum SpellDefaultMode
+    {
+        None,
+        External
+    }
+}
