@@ -28,6 +28,25 @@ namespace UnityEngine
 
         public static int FrameCount { get; private set; }
 
+        internal static bool s_Loading;
+        internal static bool s_PendingLoad;
+
+        // Builds a scene as the engine loads one: every object and field first, then Awake for all.
+        public static void LoadScene(Action build)
+        {
+            s_Loading = true;
+            try
+            {
+                build();
+            }
+            finally
+            {
+                s_Loading = false;
+            }
+            foreach (GameObject root in s_Roots.ToList())
+                AwakeTree(root);
+        }
+
         // Removes every scene object and resets the clock; static fields of the scripts keep their values.
         public static void ClearScene()
         {
@@ -42,7 +61,6 @@ namespace UnityEngine
             s_Ticking.Clear();
             Physics.Reset();
             Time.s_TimeSinceLevelLoad = 0f;
-            Time.timeScale = 1f;
         }
 
         // Runs one frame of dt seconds of real time, as the engine's player loop does.
@@ -108,6 +126,14 @@ namespace UnityEngine
             s_FrameDestroy.Clear();
             foreach (Object o in toDestroy)
                 DestroyNow(o);
+
+            if (s_PendingLoad)
+            {
+                s_PendingLoad = false;
+                ClearScene();
+                if (SceneLoader != null)
+                    SceneLoader();
+            }
         }
 
         private static bool Runs(MonoBehaviour mb)
@@ -225,7 +251,7 @@ namespace UnityEngine
         // Awake for every not yet awoken script of an active tree, parent first, in component order.
         internal static void AwakeTree(GameObject go)
         {
-            if (!go.m_ActiveSelf || go.m_Destroyed)
+            if (s_Loading || !go.m_ActiveSelf || go.m_Destroyed)
                 return;
             foreach (Component c in go.m_Components.ToList())
             {
@@ -239,7 +265,8 @@ namespace UnityEngine
 
         internal static void OnActivated(GameObject go)
         {
-            AwakeTree(go);
+            if (!s_Loading)
+                AwakeTree(go);
             foreach (GameObject g in Tree(go).ToList())
                 if (g.activeInHierarchy)
                     foreach (Component c in g.m_Components.ToList())

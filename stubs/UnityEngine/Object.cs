@@ -119,7 +119,7 @@ namespace UnityEngine
             if (m_InScene)
             {
                 Engine.Register(c);
-                if (activeInHierarchy && c is MonoBehaviour)
+                if (activeInHierarchy && c is MonoBehaviour && !Engine.s_Loading)
                     Engine.Awake((MonoBehaviour)c);
             }
             return c;

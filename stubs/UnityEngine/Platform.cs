@@ -80,12 +80,10 @@ namespace UnityEngine
     {
         public static bool runInBackground { get; set; }
 
-        // Builds the scene again through the host; static fields keep their values.
+        // At the end of the frame the scene is built again through the host; static fields keep their values.
         public static void LoadLevel(int index)
         {
-            Engine.ClearScene();
-            if (Engine.SceneLoader != null)
-                Engine.SceneLoader();
+            Engine.s_PendingLoad = true;
         }
 
         public static void Quit()
