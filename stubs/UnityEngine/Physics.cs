@@ -14,6 +14,8 @@ namespace UnityEngine
 
     public class Collider : Component
     {
+        private static int s_NextId;
+        [NonSerialized] internal readonly int m_Id = ++s_NextId;
         internal bool m_Enabled = true;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
@@ -200,7 +202,7 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~(1 << 2);
 
         private static readonly List<Collider> s_Colliders = new List<Collider>();
-        private static readonly HashSet<(Collider, Collider)> s_Touching = new HashSet<(Collider, Collider)>();
+        private static Dictionary<long, (Collider, Collider)> s_Touching = new Dictionary<long, (Collider, Collider)>();
         private static readonly List<NavMeshAgent> s_Agents = new List<NavMeshAgent>();
 
         internal static void Reset()
@@ -278,53 +280,114 @@ namespace UnityEngine
             return a + ab * Mathf.Clamp01(Vector3.Dot(p - a, ab) / len);
         }
 
-        private static bool Overlap(Collider a, Collider b)
+        // A collider's shape in the world for one step: a segment (a point for a sphere) with a radius,
+        // or, for a box, only its bounding sphere.
+        private struct Shape
         {
-            // Iterate closest points a few times: exact for spheres and capsules, close for boxes.
-            Vector3 ca, cb; float ra, rb;
-            a.Bounds(out ca, out ra);
-            b.Bounds(out cb, out rb);
-            if ((ca - cb).magnitude > ra + rb)
+            public Collider Collider;
+            public Rigidbody Body;
+            public Vector3 A, B, Centre;
+            public float Radius, Bound;
+            public bool Box, Sphere;
+        }
+
+        private static Shape ShapeOf(Collider c)
+        {
+            Shape s = new Shape { Collider = c, Body = c.attachedRigidbody };
+            c.Bounds(out s.Centre, out s.Bound);
+            if (c is CapsuleCollider)
+                ((CapsuleCollider)c).Segment(out s.A, out s.B, out s.Radius);
+            else if (c is SphereCollider)
+            {
+                s.A = s.B = s.Centre;
+                s.Radius = s.Bound;
+                s.Sphere = true;
+            }
+            else
+                s.Box = true;
+            return s;
+        }
+
+        private static bool Overlap(ref Shape a, ref Shape b)
+        {
+            float reach = a.Bound + b.Bound;
+            if ((a.Centre - b.Centre).sqrMagnitude > reach * reach)
                 return false;
-            Vector3 pa = ca, pb = cb;
+            if (a.Sphere && b.Sphere)
+                return true;
+            if (a.Sphere && !b.Box || b.Sphere && !a.Box)
+            {
+                Vector3 p = a.Sphere ? a.Centre : b.Centre;
+                Vector3 q = a.Sphere ? ClosestOnSegment(p, b.A, b.B) : ClosestOnSegment(p, a.A, a.B);
+                float rr = a.Radius + b.Radius;
+                return (p - q).sqrMagnitude <= rr * rr;
+            }
+            if (!a.Box && !b.Box)
+            {
+                // Distance between the two segments, by alternating closest points.
+                Vector3 pa = a.Centre, pb = b.Centre;
+                for (int i = 0; i < 4; i++)
+                {
+                    pb = ClosestOnSegment(pa, b.A, b.B);
+                    pa = ClosestOnSegment(pb, a.A, a.B);
+                }
+                float r = a.Radius + b.Radius;
+                return (pa - pb).sqrMagnitude <= r * r;
+            }
+            Vector3 qa = a.Centre, qb = b.Centre;
             for (int i = 0; i < 4; i++)
             {
-                pb = b.ClosestPoint(pa);
-                pa = a.ClosestPoint(pb);
-                if ((pa - pb).sqrMagnitude < 1e-8f)
+                qb = b.Collider.ClosestPoint(qa);
+                qa = a.Collider.ClosestPoint(qb);
+                if ((qa - qb).sqrMagnitude < 1e-8f)
                     return true;
             }
             return false;
         }
 
+        private static Dictionary<long, (Collider, Collider)> s_Now = new Dictionary<long, (Collider, Collider)>();
+        private static readonly List<Shape> s_Shapes = new List<Shape>();
+
         // One physics step: agents walk, then trigger enter and exit messages are sent to both objects.
         internal static void Simulate(float dt)
         {
-            foreach (NavMeshAgent agent in s_Agents.ToList())
+            for (int i = s_Agents.Count - 1; i >= 0; i--)
+                if (s_Agents[i].m_Destroyed)
+                    s_Agents.RemoveAt(i);
+            foreach (NavMeshAgent agent in s_Agents.ToArray())
+                agent.Move(dt);
+            s_Shapes.Clear();
+            foreach (Collider c in s_Colliders)
+                if (c.Live)
+                    s_Shapes.Add(ShapeOf(c));
+            Shape[] shapes = s_Shapes.ToArray();
+            Dictionary<long, (Collider, Collider)> now = s_Now;
+            now.Clear();
+            for (int i = 0; i < shapes.Length; i++)
             {
-                if (agent.m_Destroyed)
-                    s_Agents.Remove(agent);
-                else
-                    agent.Move(dt);
-            }
-            List<Collider> live = s_Colliders.Where(c => c.Live).ToList();
-            List<Rigidbody> bodies = live.Select(c => c.attachedRigidbody).ToList();
-            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
-            for (int i = 0; i < live.Count; i++)
-                for (int j = i + 1; j < live.Count; j++)
+                bool ti = shapes[i].Collider.isTrigger;
+                Rigidbody bi = shapes[i].Body;
+                for (int j = i + 1; j < shapes.Length; j++)
                 {
-                    Collider a = live[i], b = live[j];
-                    if (!a.isTrigger && !b.isTrigger)
+                    if (!ti && !shapes[j].Collider.isTrigger || ReferenceEquals(bi, shapes[j].Body))
                         continue;
-                    if (bodies[i] == null && bodies[j] == null || ReferenceEquals(bodies[i], bodies[j]))
-                        continue;
-                    if (Overlap(a, b))
-                        now.Add((a, b));
+                    if (Overlap(ref shapes[i], ref shapes[j]))
+                    {
+                        Collider a = shapes[i].Collider, b = shapes[j].Collider;
+                        now[a.m_Id < b.m_Id ? (long)a.m_Id << 32 | (uint)b.m_Id : (long)b.m_Id << 32 | (uint)a.m_Id] = (a, b);
+                    }
                 }
-            List<(Collider, Collider)> entered = now.Where(p => !s_Touching.Contains(p)).ToList();
-            List<(Collider, Collider)> exited = s_Touching.Where(p => !now.Contains(p) && p.Item1.Live && p.Item2.Live).ToList();
-            s_Touching.Clear();
-            s_Touching.UnionWith(now);
+            }
+            List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
+            List<(Collider, Collider)> exited = new List<(Collider, Collider)>();
+            foreach (KeyValuePair<long, (Collider, Collider)> p in now)
+                if (!s_Touching.ContainsKey(p.Key))
+                    entered.Add(p.Value);
+            foreach (KeyValuePair<long, (Collider, Collider)> p in s_Touching)
+                if (!now.ContainsKey(p.Key) && p.Value.Item1.Live && p.Value.Item2.Live)
+                    exited.Add(p.Value);
+            s_Now = s_Touching;
+            s_Touching = now;
             foreach ((Collider, Collider) p in entered)
                 SendPair(p, "OnTriggerEnter");
             foreach ((Collider, Collider) p in exited)
