@@ -132,6 +132,7 @@ namespace Player
             pivot.transform.position = new Vector3(0, 10, 5);
             Camera rotate = Cam("RotateCamera", "RotateCamera", pivot.transform, new Vector3(0, 10, 1), new Vector3(0, 0, 5), 60);
             rotate.gameObject.AddComponent<RotationScript>();
+            startMenu.gameObject.AddComponent<Assets.Scripts.GameManager.CameraZoomPinch>().selectedCamera = startMenu;
             gm.BuildCamera = build;
             gm.StartMenuCamera = startMenu;
             gm.ProjectionCameraInGaemeLevelAtStart = projection;
