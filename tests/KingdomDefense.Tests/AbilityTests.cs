@@ -21,6 +21,25 @@ namespace KingdomDefense.Tests
         }
 
         [Fact]
+        public void ACreepSpellFromTheConfigIsOnEveryCreepOfItsLevelWithItsDrawnValue()
+        {
+            Game game = Game.New(GameLevelMode.Kid);
+            CreepSpellForLevelDocument level1 = game.Manager._creepSpellForLevelList.First(d => d.PhysicalLevel == 1);
+            level1.SelectedSpellIndex = 0;
+            SpellDocument spell = level1.SpellList[0];
+            Assert.Equal("CreepEvasionAbility", spell.SpellName);
+            game.Do("click UIBuildSelectUnitButton0", "click UIBuildSelectUnitButton0", "wait 0.6", "tap 1 16");
+            Assert.Equal("Name/Ability: " + game.Manager._creepsUnitsFromResource[0].GetComponent<CreepUnitScript>()._name + "/" + spell.Description,
+                game.Text("BuildUnitControlPanel/LevelNameText"));
+
+            game.Do("click StartGameLevelButton", "wait 2");
+            GameObject[] creeps = game.Manager._CreepLevelUnits.Where(c => c.name.StartsWith("LevelCreep")).ToArray();
+            Assert.NotEmpty(creeps);
+            Assert.All(creeps, c => Assert.Equal(spell.ActualValueInPercentage, c.GetComponent<CreepEvasionAbility>()._evasionChance));
+            Assert.InRange(spell.ActualValueInPercentage, 5, 10);
+        }
+
+        [Fact]
         public void KingStompSpendsAChargeStunsTheAttackersAndCoolsDown()
         {
             Game game = KingFightsAlone();
