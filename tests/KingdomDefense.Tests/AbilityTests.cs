@@ -8,6 +8,86 @@ namespace KingdomDefense.Tests
     [Collection("Engine")]
     public class AbilityTests
     {
+        // Builds, through the offer and the map, the player unit whose prefab carries the spell (its base
+        // unit then the upgrade when only the upgrade carries it).
+        private static GameBaseUnitScript Build(Game game, string spell, string cell)
+        {
+            GameBaseUnitScript carrier = game.Manager._playerUnitsFromResource.Concat(game.Manager._upgradePlayerUnitsFromResource)
+                .Select(p => p.GetComponent<GameBaseUnitScript>()).First(u => u._spellNameList.Contains(spell));
+            GameBaseUnitScript unit = game.Manager._playerUnitsFromResource.Select(p => p.GetComponent<GameBaseUnitScript>()).First(u => u._linkName == carrier._linkName);
+            game.Manager._randomPlayerUnitList[0] = unit._prefabName;
+            game.Player._TotalCurrentGoldValue = 5000;
+            game.Do("click BuildUnitControlButton");
+            if (!game.Shown("BuildUnitPanel/UIBuildSelectUnitButton0"))
+                game.Do("click BuildUnitControlButton");
+            game.Do("click UIBuildSelectUnitButton0", "click UIBuildSelectUnitButton0", "wait 0.6", "tap " + cell);
+            if (carrier != unit)
+                game.Do("click UpgradeUnitButton");
+            GameBaseUnitScript built = game.Manager._playerUnits.Last().GetComponent<GameBaseUnitScript>();
+            Assert.Contains(spell, built._spellNameList);
+            return built;
+        }
+
+        // Plays the first level until the condition holds or a minute has passed.
+        private static void FightUntil(Game game, System.Func<bool> condition)
+        {
+            game.Do("click StartGameLevelButton", "wait 2");
+            for (int i = 0; i < 300 && !condition(); i++)
+                game.Do("wait 0.2");
+        }
+
+        private static bool AnyCreep(Game game, System.Func<GameBaseUnitScript, bool> test)
+        {
+            return game.Manager._CreepLevelUnits.Where(c => c).Select(c => c.GetComponent<GameBaseUnitScript>()).Any(test);
+        }
+
+        [Fact]
+        public void AttackAbilitiesStunAndRaiseTheAttack()
+        {
+            Game game = Game.New(GameLevelMode.Kid);
+            Build(game, "Club Smash", "1 16");
+            GameBaseUnitScript berserker = Build(game, "Berserk", "-3 16");
+            berserker._currentHealth = berserker._maxHealth / 2;
+
+            FightUntil(game, () => AnyCreep(game, c => c._disabledCountDown > 0) && berserker._attackSpeedExtra > 0);
+            Assert.True(AnyCreep(game, c => c._disabledCountDown > 0));
+            Assert.True(berserker._attackSpeedExtra >= 0.4f);
+        }
+
+        [Fact]
+        public void EvasionMakesTheAttackersMiss()
+        {
+            Game game = Game.New(GameLevelMode.Kid);
+            GameBaseUnitScript unit = Build(game, "Evasion", "1 16");
+            unit.GetComponent<EvasionAttackAbility>()._evasionChance = 100;
+
+            FightUntil(game, () => AnyCreep(game, c => c._isAttacking && c._closestAttackingEnemy == unit.gameObject));
+            game.Do("wait 5");
+            Assert.Equal(unit._maxHealth, unit._currentHealth);
+        }
+
+        [Fact]
+        public void CommandAuraRaisesTheDamageOfUnitsAround()
+        {
+            Game game = Game.New(GameLevelMode.Kid);
+            GameBaseUnitScript commander = Build(game, "Command", "1 16");
+            GameBaseUnitScript ally = Build(game, "Club Smash", "3 16");
+
+            FightUntil(game, () => ally._attackDamagExtra > 0);
+            Assert.True(commander._attackDamagExtra >= 0.15f);
+            Assert.True(ally._attackDamagExtra >= 0.15f);
+        }
+
+        [Fact]
+        public void StormBoltIsCastWithManaAndStunsItsTarget()
+        {
+            Game game = Game.New(GameLevelMode.Kid);
+            Build(game, "Storm Bolt", "1 16");
+
+            FightUntil(game, () => AnyCreep(game, c => c._disabledCountDown > 4f));
+            Assert.True(AnyCreep(game, c => c._disabledCountDown > 4f));
+        }
+
         // A Kid level whose one unit has fallen, so the King fights alone with his spell panel open.
         private static Game KingFightsAlone()
         {

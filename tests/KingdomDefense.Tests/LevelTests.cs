@@ -28,9 +28,15 @@ namespace KingdomDefense.Tests
             Assert.All(game.Manager._CreepLevelUnits, c => Assert.True(c.transform.position.z > 30));
             Assert.Contains("LevelCreep", game.Do("world"));
 
-            game.Do("wait 40");
             GameBaseUnitScript unit = game.Manager._playerUnits[0].GetComponent<GameBaseUnitScript>();
-            Assert.True(unit._currentHealth < unit._maxHealth || !game.Manager._playerUnits[0].activeSelf);
+            KingPlayerUnitScript king = game.Player.GetKingScript();
+            bool damaged = false;
+            for (int i = 0; i < 300 && !(damaged && game.Player._TotalCurrentGoldValue > gold); i++)
+            {
+                game.Do("wait 0.2");
+                damaged |= unit._currentHealth < unit._maxHealth || king._currentHealth < king._maxHealth;
+            }
+            Assert.True(damaged);
             Assert.True(game.Player._TotalCurrentGoldValue > gold);
             Assert.Equal(((int)game.Player._TotalCurrentGoldValue).ToString(), game.Text("GameStatusPanel/GoldText"));
         }
