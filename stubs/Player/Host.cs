@@ -165,9 +165,9 @@ namespace Player
             Engine.Step();
         }
 
-        private static Touch Finger(int id, Vector2 position, Vector2 delta, TouchPhase phase)
+        private static Touch Finger(Vector2 position, Vector2 delta, TouchPhase phase)
         {
-            return new Touch { fingerId = id, position = position, deltaPosition = delta, deltaTime = Engine.FrameTime, phase = phase };
+            return new Touch { position = position, deltaPosition = delta, deltaTime = Engine.FrameTime, phase = phase };
         }
 
         // One finger drags (dx, dy) screen pixels over a few frames.
@@ -176,13 +176,13 @@ namespace Player
             const int steps = 5;
             Vector2 pos = new Vector2(Screen.width / 2f, Screen.height / 2f);
             Vector2 step = new Vector2(dx / steps, dy / steps);
-            Touch(Finger(0, pos, Vector2.zero, TouchPhase.Began));
+            Touch(Finger(pos, Vector2.zero, TouchPhase.Began));
             for (int i = 0; i < steps; i++)
             {
                 pos = pos + step;
-                Touch(Finger(0, pos, step, TouchPhase.Moved));
+                Touch(Finger(pos, step, TouchPhase.Moved));
             }
-            Touch(Finger(0, pos, Vector2.zero, TouchPhase.Ended));
+            Touch(Finger(pos, Vector2.zero, TouchPhase.Ended));
             Input.SetTouches();
         }
 
@@ -198,7 +198,7 @@ namespace Player
                 a = a - step;
                 b = b + step;
                 Input.mousePosition = a;
-                Input.SetTouches(Finger(0, a, Vector2.zero - step, TouchPhase.Moved), Finger(1, b, step, TouchPhase.Moved));
+                Input.SetTouches(Finger(a, Vector2.zero - step, TouchPhase.Moved), Finger(b, step, TouchPhase.Moved));
                 Engine.Step();
             }
             Input.SetTouches();

@@ -91,7 +91,7 @@ namespace UnityEngine
                             if (IsBookkeeping(f))
                                 continue;
                         }
-                        else if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || !IsSerializable(f.FieldType))
+                        else if (!f.IsPublic || !IsSerializable(f.FieldType))
                             continue;
                         list.Add(f);
                     }
@@ -124,10 +124,10 @@ namespace UnityEngine
         private static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
             foreach (FieldInfo f in Fields(from.GetType()))
-                f.SetValue(to, CopyValue(f.GetValue(from), map, f.DeclaringType.Assembly == s_Engine));
+                f.SetValue(to, CopyValue(f.GetValue(from), map));
         }
 
-        internal static object CopyValue(object value, Dictionary<Object, Object> map, bool engineState)
+        internal static object CopyValue(object value, Dictionary<Object, Object> map)
         {
             if (value == null)
                 return null;
@@ -145,14 +145,14 @@ namespace UnityEngine
                 Array src = (Array)value;
                 Array dst = Array.CreateInstance(t.GetElementType(), src.Length);
                 for (int i = 0; i < src.Length; i++)
-                    dst.SetValue(CopyValue(src.GetValue(i), map, engineState), i);
+                    dst.SetValue(CopyValue(src.GetValue(i), map), i);
                 return dst;
             }
             if (value is IList && t.IsGenericType)
             {
                 IList dst = (IList)Activator.CreateInstance(t);
                 foreach (object item in (IList)value)
-                    dst.Add(CopyValue(item, map, engineState));
+                    dst.Add(CopyValue(item, map));
                 return dst;
             }
             if (t.IsValueType)
@@ -164,7 +164,7 @@ namespace UnityEngine
             object copy = Activator.CreateInstance(t, true);
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public))
                 if (IsSerializable(f.FieldType) && !f.IsInitOnly)
-                    f.SetValue(copy, CopyValue(f.GetValue(value), map, false));
+                    f.SetValue(copy, CopyValue(f.GetValue(value), map));
             return copy;
         }
     }

@@ -26,8 +26,6 @@ namespace UnityEngine
         // Raised by Application.Quit.
         public static Action QuitRequested;
 
-        public static int FrameCount { get; private set; }
-
         internal static bool s_Loading;
         internal static bool s_PendingLoad;
 
@@ -66,11 +64,9 @@ namespace UnityEngine
         // Runs one frame of dt seconds of real time, as the engine's player loop does.
         public static void Step(float dt = FrameTime)
         {
-            FrameCount++;
             float scaled = dt * Time.timeScale;
             Time.s_Time += scaled;
             Time.s_TimeSinceLevelLoad += scaled;
-            Time.s_UnscaledTime += dt;
             Time.s_DeltaTime = scaled;
             Time.s_SmoothDeltaTime = scaled;
 
@@ -448,7 +444,6 @@ namespace UnityEngine
     public static class Time
     {
         internal static float s_Time;
-        internal static float s_UnscaledTime;
         internal static float s_DeltaTime;
         internal static float s_SmoothDeltaTime;
         internal static float s_TimeSinceLevelLoad;
@@ -460,7 +455,6 @@ namespace UnityEngine
         public static float smoothDeltaTime { get { return s_SmoothDeltaTime; } }
         public static float fixedDeltaTime { get { return 0.02f; } }
         public static float timeSinceLevelLoad { get { return s_TimeSinceLevelLoad; } }
-        public static float unscaledTime { get { return s_UnscaledTime; } }
         public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = value < 0f ? 0f : value; } }
     }
 

@@ -34,7 +34,6 @@ namespace UnityEngine
     public class Animator : Behaviour, ITicking
     {
         [NonSerialized] private readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
-        [NonSerialized] private readonly HashSet<string> m_Triggers = new HashSet<string>();
         [NonSerialized] private string m_State = "Idle";
         [NonSerialized] private float m_StateTime;
         [NonSerialized] private bool m_TriggeredAttack;
@@ -55,15 +54,12 @@ namespace UnityEngine
 
         public void SetTrigger(string name)
         {
-            m_Triggers.Add(name);
             if (name == "Attack")
                 m_TriggeredAttack = true;
             if (name == "Dead")
                 m_TriggeredDead = true;
             Evaluate();
         }
-
-        public void ResetTrigger(string name) { m_Triggers.Remove(name); }
 
         private void Evaluate()
         {
@@ -77,7 +73,6 @@ namespace UnityEngine
                 m_State = next;
                 m_StateTime = 0f;
             }
-            m_Triggers.Clear();
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -159,7 +154,6 @@ namespace UnityEngine
     public class AudioListener : Behaviour
     {
         public static bool pause { get; set; }
-        public static float volume { get; set; } = 1f;
     }
 
     public class AudioSource : Behaviour, ITicking

@@ -94,8 +94,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag) { return m_Tag == tag; }
-
         public void SetActive(bool value)
         {
             if (m_ActiveSelf == value)
@@ -238,7 +236,6 @@ namespace UnityEngine
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
         public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
         public void BroadcastMessage(string methodName, object parameter) { m_GameObject.BroadcastMessage(methodName, parameter); }
-        public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
     }
 
     public class Behaviour : Component
@@ -246,7 +243,6 @@ namespace UnityEngine
         internal bool m_Enabled = true;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; } }
     }
 
     public class YieldInstruction
@@ -316,22 +312,11 @@ namespace UnityEngine
                 Engine.StopCoroutine(routine);
         }
 
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine co in m_Coroutines.ToList())
-                Engine.StopCoroutine(co);
-        }
-
         public static void print(object message) { Debug.Log(message); }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
     {
     }
 

@@ -431,8 +431,6 @@ namespace UnityEngine
         private bool m_Stopped;
 
         public float speed { get; set; } = 3.5f;
-        public float stoppingDistance { get; set; }
-        public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
 
         public bool SetDestination(Vector3 target)
         {
@@ -456,7 +454,7 @@ namespace UnityEngine
             Vector3 pos = transform.position;
             Vector3 target = new Vector3(m_Destination.x, pos.y, m_Destination.z);
             Vector3 dir = target - pos;
-            if (dir.magnitude <= Math.Max(stoppingDistance, 1e-3f))
+            if (dir.magnitude <= 1e-3f)
             {
                 m_HasPath = false;
                 return;

@@ -16,7 +16,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
@@ -145,10 +144,8 @@ namespace UnityEngine
     // No network is reached here: a request ends at once with an error.
     public class WWW
     {
-        public WWW(string url) { this.url = url; }
-        public string url { get; private set; }
+        public WWW(string url) { }
         public string error { get { return "No network is reachable from here."; } }
-        public bool isDone { get { return true; } }
     }
 }
 

@@ -8,13 +8,19 @@ namespace KingdomDefense.Tests
     [Collection("Engine")]
     public class PlaceSelectUpgradeSellTests
     {
+        // Chooses and confirms the first offer.
+        private static void Arm(Game game)
+        {
+            game.Do("click UIBuildSelectUnitButton0", "click BuildActionButton", "wait 1");
+        }
+
         // A Kid game with the first offer chosen and confirmed.
         private static Game Armed(out GameBaseUnitScript prefab)
         {
             Game game = Game.New(GameLevelMode.Kid);
             string name = game.Manager._randomPlayerUnitList[0];
             prefab = game.Manager._playerUnitsFromResource.Select(p => p.GetComponent<GameBaseUnitScript>()).First(u => u._prefabName == name);
-            game.Do("click UIBuildSelectUnitButton0", "click BuildActionButton", "wait 1");
+            Arm(game);
             return game;
         }
 
@@ -43,7 +49,8 @@ namespace KingdomDefense.Tests
         {
             GameBaseUnitScript prefab;
             Game game = Placed(out prefab);
-            game.Do("click BuildUnitControlButton", "click UIBuildSelectUnitButton0", "click BuildActionButton", "wait 1");
+            game.Do("click BuildUnitControlButton");
+            Arm(game);
 
             game.Do("tap 0 40");
             Assert.Equal("Can't build there !!!\n", game.Text("UpgradeUnitInfoText"));
@@ -86,7 +93,9 @@ namespace KingdomDefense.Tests
             Assert.Equal(upgrade._name, game.Manager._playerUnits[0].GetComponent<GameBaseUnitScript>()._name);
 
             // A second unit with no gold left for its upgrade.
-            game.Do("click BuildUnitControlButton", "click UIBuildSelectUnitButton0", "click BuildActionButton", "wait 1", "tap -3 4");
+            game.Do("click BuildUnitControlButton");
+            Arm(game);
+            game.Do("tap -3 4");
             game.Player._TotalCurrentGoldValue = 0;
             game.Do("tap -3 4");
             Assert.StartsWith("Not enough gold to upgrade !!!", game.Text("UpgradeUnitInfoText"));
