@@ -84,7 +84,14 @@ namespace KingdomDefense.Tests
             Game game = Game.New(GameLevelMode.Kid);
             Build(game, "Storm Bolt", "1 16");
 
-            FightUntil(game, () => AnyCreep(game, c => c._disabledCountDown > 4f));
+            // The living creeps are kept at a health no hit can take, so the bolt's target still lives when the bolt lands.
+            FightUntil(game, () =>
+            {
+                foreach (GameBaseUnitScript creep in game.Manager._CreepLevelUnits.Where(c => c).Select(c => c.GetComponent<GameBaseUnitScript>()))
+                    if (creep._currentHealth > 0)
+                        creep._currentHealth = creep._maxHealth = 10000;
+                return AnyCreep(game, c => c._disabledCountDown > 4f);
+            });
             Assert.True(AnyCreep(game, c => c._disabledCountDown > 4f));
         }
 

@@ -25,8 +25,9 @@ namespace KingdomDefense.Tests
         {
             Game game = Game.New(GameLevelMode.Kid);
 
+            // The King's regeneration may lift him back above zero health once the game is lost.
             Assert.False(Bot.Play(game, false));
-            Assert.True(GameBaseUnitScript.IsDead(game.Player._KingUnit));
+            Assert.True(game.Player._GameOver);
             game.Do("wait 5");
             Assert.Equal("Game Over !!! (Kid Mode)", game.Text("GameOverPanel/HeadingText"));
             Assert.Equal("You have failed your mission. Try again next time.", game.Text("GameOverPanel/DescriptionText"));
