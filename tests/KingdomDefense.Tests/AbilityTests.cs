@@ -84,12 +84,10 @@ namespace KingdomDefense.Tests
             Game game = Game.New(GameLevelMode.Kid);
             Build(game, "Storm Bolt", "1 16");
 
-            // The living creeps are kept at a health no hit can take, so the bolt's target still lives when the bolt lands.
+            // The bolt's target must still live when the bolt lands.
             FightUntil(game, () =>
             {
-                foreach (GameBaseUnitScript creep in game.Manager._CreepLevelUnits.Where(c => c).Select(c => c.GetComponent<GameBaseUnitScript>()))
-                    if (creep._currentHealth > 0)
-                        creep._currentHealth = creep._maxHealth = 10000;
+                game.KeepCreepsAlive();
                 return AnyCreep(game, c => c._disabledCountDown > 4f);
             });
             Assert.True(AnyCreep(game, c => c._disabledCountDown > 4f));

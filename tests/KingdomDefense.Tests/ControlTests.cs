@@ -12,7 +12,11 @@ namespace KingdomDefense.Tests
         // A Kid level under way with units built at the given cells.
         private static Game InLevel(params string[] cells)
         {
-            Game game = Game.New(GameLevelMode.Kid);
+            return InLevel(Game.New(GameLevelMode.Kid), cells);
+        }
+
+        private static Game InLevel(Game game, params string[] cells)
+        {
             game.Player._TotalCurrentGoldValue = 2000;
             Bot.Build(game, cells.AsEnumerable().GetEnumerator(), cells.Length);
             game.Do("click StartGameLevelButton", "wait 7");
@@ -50,7 +54,11 @@ namespace KingdomDefense.Tests
         [Fact]
         public void TapAndHoldOnACreepInRangeFocusesTheUnits()
         {
-            Game game = InLevel("1 16", "3 16");
+            // Archers, whose ranges overlap over the creep lane.
+            Game game = Game.New(GameLevelMode.Kid);
+            for (int i = 0; i < game.Manager._randomPlayerUnitList.Count; i++)
+                game.Manager._randomPlayerUnitList[i] = "Archer";
+            InLevel(game, "1 16", "3 16");
             GameBaseUnitScript first = game.Manager._playerUnits[0].GetComponent<GameBaseUnitScript>();
             GameBaseUnitScript second = game.Manager._playerUnits[1].GetComponent<GameBaseUnitScript>();
             for (int i = 0; i < 60 && !(first._attackingEnemyList.Any(GameBaseUnitScript.IsAlive) && second._attackingEnemyList.Intersect(first._attackingEnemyList).Any(GameBaseUnitScript.IsAlive)); i++)
