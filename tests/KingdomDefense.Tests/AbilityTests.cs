@@ -36,9 +36,14 @@ namespace KingdomDefense.Tests
                 game.Do("wait 0.2");
         }
 
+        private static System.Collections.Generic.IEnumerable<GameBaseUnitScript> Creeps(Game game)
+        {
+            return game.Manager._CreepLevelUnits.Where(c => c).Select(c => c.GetComponent<GameBaseUnitScript>());
+        }
+
         private static bool AnyCreep(Game game, System.Func<GameBaseUnitScript, bool> test)
         {
-            return game.Manager._CreepLevelUnits.Where(c => c).Select(c => c.GetComponent<GameBaseUnitScript>()).Any(test);
+            return Creeps(game).Any(test);
         }
 
         [Fact]
@@ -84,10 +89,11 @@ namespace KingdomDefense.Tests
             Game game = Game.New(GameLevelMode.Kid);
             Build(game, "Storm Bolt", "1 16");
 
-            // The bolt's target must still live when the bolt lands.
+            // The living creeps get a health no hit can take, so the bolt's target still lives when the bolt lands.
             FightUntil(game, () =>
             {
-                game.KeepCreepsAlive();
+                foreach (GameBaseUnitScript creep in Creeps(game).Where(c => c._currentHealth > 0))
+                    creep._currentHealth = creep._maxHealth = 100000;
                 return AnyCreep(game, c => c._disabledCountDown > 4f);
             });
             Assert.True(AnyCreep(game, c => c._disabledCountDown > 4f));

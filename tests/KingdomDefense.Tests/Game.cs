@@ -40,14 +40,6 @@ namespace KingdomDefense.Tests
             return Output.ToString();
         }
 
-        // Gives every living creep a health no hit can take, so the one a test watches lives on.
-        public void KeepCreepsAlive()
-        {
-            foreach (GameBaseUnitScript creep in Manager._CreepLevelUnits.Where(c => c).Select(c => c.GetComponent<GameBaseUnitScript>()))
-                if (creep._currentHealth > 0)
-                    creep._currentHealth = creep._maxHealth = 100000;
-        }
-
         public GameObject Find(string path)
         {
             return Engine.SceneObjects().FirstOrDefault(g => Path(g).EndsWith("/" + path));
