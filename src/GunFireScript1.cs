@@ -14,6 +14,13 @@ public class GunFireScript1 : MonoBehaviour {
 	void Update () {
 	}
 
+	public void StopGunFire1()
+	{
+		if (_particle) {
+			_particle.Stop ();		
+		}
+	}
+
 	/// <summary>
 	/// Stopping first restarts the effect from the beginning each time it fires.
 	/// </summary>

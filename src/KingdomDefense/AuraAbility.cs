@@ -186,8 +186,7 @@ namespace KingdomDefense
                 _gameUnitscript._moveSpeedExtra = _extraMovementPercentage;
                 _gameUnitscript._moveSpeedCountDown = 3f;
             }
-            // Unlike the other ally auras, dead allies are not filtered out here.
-            foreach (var list in _gameUnitscript._aoeSpelltargetAllyList)
+            foreach (var list in _gameUnitscript._aoeSpelltargetAllyList.Where(x => !GameBaseUnitScript.IsDead(x)).ToList())
             {
                 var unitscript = list.GetComponent<GameBaseUnitScript>();
                 if (unitscript._moveSpeedExtra < _extraMovementPercentage)

@@ -32,6 +32,7 @@ namespace KingdomDefense
 				_spellParticleGameObject = (GameObject)Instantiate (Resources.Load ("SpellParticles/KnivesParticle"));		
 			}
 			_spellParticleGameObject.transform.parent = _gameUnitscript.gameObject.transform;
+			_spellParticleGameObject.transform.SetAsFirstSibling ();
 			_spellParticleGameObject.transform.localPosition = Vector3.zero;
 		}
 

@@ -3151,7 +3151,7 @@ namespace KingdomDefense
                         }
                     }
 
-                    if (_gameLevelMode == GameLevelMode.Kid)
+                    else if (_gameLevelMode == GameLevelMode.Kid)
                     {
                         if ((_player._CurrentLevel <= 7 && _player._totalCurrentLevelCreepLeak <= 10) || _player._totalCurrentLevelCreepLeak <= 5)
                         {

@@ -91,8 +91,11 @@ namespace KingdomDefense
                 targetPosition = targetObject.GetComponent<GameBaseUnitScript>().GetHeadPosition ();
             }
 
-            _spellParticleGameObject.transform.position = targetPosition;
-            _spellParticleGameObject.GetComponent<ParticleSystem>().Play();
+            if (_spellParticleGameObject)
+            {
+                _spellParticleGameObject.transform.position = targetPosition;
+                _spellParticleGameObject.GetComponent<ParticleSystem>().Play();
+            }
         }
 	}
 }

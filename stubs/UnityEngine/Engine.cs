@@ -20,6 +20,8 @@ namespace UnityEngine
         private static readonly List<Object> s_FrameDestroy = new List<Object>();
         private static readonly List<ITicking> s_Ticking = new List<ITicking>();
         private static float s_FixedTime;
+        // The script whose Awake runs now: scripts it adds start before it, as the game's code expects.
+        private static MonoBehaviour s_Awakening;
 
         // The host's hook for Application.LoadLevel: it builds the scene again.
         public static Action SceneLoader;
@@ -222,7 +224,8 @@ namespace UnityEngine
             if (mb != null && !s_Behaviours.Contains(mb))
             {
                 s_Behaviours.Add(mb);
-                s_ToStart.Add(mb);
+                int adder = s_Awakening == null ? -1 : s_ToStart.IndexOf(s_Awakening);
+                s_ToStart.Insert(adder < 0 ? s_ToStart.Count : adder, mb);
             }
             Collider col = c as Collider;
             if (col != null)
@@ -241,7 +244,10 @@ namespace UnityEngine
             if (mb.m_Awoken || mb.m_Destroyed)
                 return;
             mb.m_Awoken = true;
+            MonoBehaviour outer = s_Awakening;
+            s_Awakening = mb;
             Messages.Call(mb, "Awake");
+            s_Awakening = outer;
         }
 
         // Awake for every not yet awoken script of an active tree, parent first, in component order.

@@ -99,6 +99,46 @@ namespace KingdomDefense.Tests
             Assert.True(AnyCreep(game, c => c._disabledCountDown > 4f));
         }
 
+        // What the engine logs to standard error (a script's exception, a message with no receiver) while the action runs.
+        private static string Logged(System.Action action)
+        {
+            System.IO.TextWriter error = System.Console.Error;
+            System.IO.StringWriter log = new System.IO.StringWriter();
+            System.Console.SetError(log);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                System.Console.SetError(error);
+            }
+            return log.ToString();
+        }
+
+        [Fact]
+        public void SwiftnessBesideASoldAndAnUpgradedUnitMagesAndACrossbowmanPlayALevelWithNoScriptError()
+        {
+            Game game = Game.New(GameLevelMode.Kid);
+            string log = Logged(() =>
+            {
+                Build(game, "Swiftness", "0 16");
+                Build(game, "Club Smash", "-2 16");
+                game.Do("click SellButton", "click SellYesButton");
+                Build(game, "Club Smash", "2 16");
+                game.Do("click UpgradeUnitButton");
+                Build(game, "Storm Bolt", "4 16");
+                Build(game, "Over Clocking", "-4 16");
+                GameBaseUnitScript crossbowman = Build(game, "GunFire1", "0 18");
+                FightUntil(game, () => crossbowman._isAttacking);
+                crossbowman._currentHealth = 0;
+                FightUntil(game, () => game.Manager._gameStatusMode == GameStatusMode.Build);
+            });
+            Assert.DoesNotContain("Exception", log);
+            Assert.DoesNotContain("has no receiver", log);
+            Assert.Equal(1, game.Player._CurrentLevel);
+        }
+
         // A Kid level whose one unit has fallen, so the King fights alone with his spell panel open.
         private static Game KingFightsAlone()
         {

@@ -75,6 +75,18 @@ namespace KingdomDefense.Tests
         }
 
         [Fact]
+        public void ANormalLeakPastTheFreeOnesIsCutOnce()
+        {
+            Game game = Game.New(GameLevelMode.Normal);
+            game.Player._CurrentLevel = 3;
+            game.Player._totalCurrentLevelCreepLeak = 3;
+            double gold = game.Player._TotalCurrentGoldValue;
+
+            game.Manager.ReceiveGold(100);
+            Assert.InRange(game.Player._TotalCurrentGoldValue - gold, 75, 79.5);
+        }
+
+        [Fact]
         public void TheKingGetsLevelBonusesWithAndWithoutAds()
         {
             Game game = Game.New(GameLevelMode.Kid);
