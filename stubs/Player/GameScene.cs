@@ -126,10 +126,12 @@ namespace Player
             Camera startMenu = Cam("StartMenuCamera", null, null, new Vector3(0, 20, -50), new Vector3(0, 0, 0), 60);
             Camera build = Cam("BuildCamera", "BuildCamera", null, new Vector3(0, 45, -10), new Vector3(0, 0, 5), 60);
             Camera projection = Cam("ProjectionCamera", "ProjectionCamera", null, new Vector3(0, 30, 40), new Vector3(0, 0, 20), 60);
-            Camera follow = Cam("FollowCamera", "FollowCamera", null, new Vector3(0, 15, 3), new Vector3(0, 0, 15), 60);
+            // The follow camera is kept beyond the last creep, so it looks back toward the King.
+            Camera follow = Cam("FollowCamera", "FollowCamera", null, new Vector3(0, 15, 3), new Vector3(0, 0, -7), 60);
             Camera main = Cam("MainCamera", "MainCamera", null, new Vector3(0, 40, -20), new Vector3(0, 0, 5), 60);
+            // The game moves the rotate camera's pivot along the ground; the camera stays above it, looking down.
             GameObject pivot = Obj("RotatePivot", null);
-            pivot.transform.position = new Vector3(0, 10, 5);
+            pivot.transform.position = new Vector3(0, 0, 5);
             Camera rotate = Cam("RotateCamera", "RotateCamera", pivot.transform, new Vector3(0, 10, 1), new Vector3(0, 0, 5), 60);
             rotate.gameObject.AddComponent<RotationScript>();
             startMenu.gameObject.AddComponent<Assets.Scripts.GameManager.CameraZoomPinch>().selectedCamera = startMenu;
@@ -226,8 +228,8 @@ namespace Player
                 Btn(spells[i] + "Button", kingSpells, spells[i] + " 00", () => ui.KingSpellBtn_OnClick(index));
             }
 
-            Canvas completeCanvas = CanvasObj("CompleteLevelCanvas", "CompleteLevelCanvas");
-            Transform complete = Obj("CompleteLevelPanel", completeCanvas.transform).transform;
+            // Nothing sets GameStatusMode.CompleteGameLevel, so the level-end message is shown in the next build phase.
+            Transform complete = Obj("CompleteLevelPanel", Obj("CompleteLevelCanvas", bc, "CompleteLevelCanvas").transform).transform;
             Label("CreepUnitInfoText", complete);
             Label("MessageInfoText", complete);
             Btn("NextLevelButton", complete, "Next Level", ui.StartNextLevel_OnClick);
@@ -240,8 +242,8 @@ namespace Player
             Btn("RestartButton", over, "Restart", ui.GameOver_Restart_Btn_OnClick);
             Btn("ExitButton", over, "Exit", ui.GameOver_ExitGameApplication_Btn_OnClick);
 
-            // The canvas of each GameStatusMode, in the enum's order (none while a level starts).
-            ui.UIGameCanvas = new[] { startCanvas, buildCanvas, null, inGameCanvas, completeCanvas, gameOverCanvas };
+            // The canvas of each GameStatusMode, in the enum's order (none while a level starts or at its end).
+            ui.UIGameCanvas = new[] { startCanvas, buildCanvas, null, inGameCanvas, null, gameOverCanvas };
             ui._weatherEffectList = weather.ToArray();
             ui._audioButtonClickClip = (AudioClip)Resources.Load("Audio/button-11", typeof(AudioClip));
             ui._upgradeUnitClip = (AudioClip)Resources.Load("Audio/Power_Pick_Up_06", typeof(AudioClip));

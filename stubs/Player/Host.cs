@@ -129,7 +129,7 @@ namespace Player
         {
             GameObject go = Control(name);
             InputField field = go == null ? null : go.GetComponent<InputField>();
-            if (field == null || !field.interactable)
+            if (field == null || !OnScreen(go) || !field.interactable)
             {
                 _out.WriteLine(name + " cannot take text now");
                 return;
@@ -152,11 +152,16 @@ namespace Player
         }
 
         // Presses the map at the world point (x, 0, z) through the current camera and releases it after
-        // the given game time (the next frame for a tap).
+        // the given game time (the next frame for a tap); a point off the screen or behind the camera is refused.
         public void Press(float x, float z, float seconds)
         {
-            Camera camera = GameManager.S_CurrentCamera;
-            Input.mousePosition = camera.WorldToScreenPoint(new Vector3(x, 0, z));
+            Vector3 point = GameManager.S_CurrentCamera.WorldToScreenPoint(new Vector3(x, 0, z));
+            if (point.z <= 0f || point.x < 0f || point.x > Screen.width || point.y < 0f || point.y > Screen.height)
+            {
+                _out.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} {1} is not on screen now", x, z));
+                return;
+            }
+            Input.mousePosition = point;
             EventSystem.current.SetSelectedGameObject(null);
             Input.SetMouseButton(true);
             Engine.Step();

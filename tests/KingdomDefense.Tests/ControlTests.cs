@@ -30,22 +30,46 @@ namespace KingdomDefense.Tests
 
         private static EnemyControlTracker Tracker(Game game) { return game.Manager.GetComponent<EnemyControlTracker>(); }
 
+        // A tap or hold as a user makes it: while its point is off screen, the user first pans toward the King.
+        private static string Panned(Game game, string command)
+        {
+            string said = game.Do(command);
+            for (int i = 0; i < 8 && said.Contains("is not on screen"); i++)
+                said = game.Do("drag 0 300", command);
+            return said;
+        }
+
         [Fact]
-        public void TapSelectsAUnitAndHoldSendsItThere()
+        public void UnderEachCameraATapSelectsAUnitAndAHoldSendsItThere()
         {
             Game game = InLevel("1 16");
             GameObject unit = game.Manager._playerUnits[0];
-
-            game.Do("tap 1 16");
-            Assert.Same(unit, Tracker(game)._targetPlayerUnit);
-            Assert.True(Tracker(game)._targetPlayerUnitUITracker.activeSelf);
-
-            game.Do("hold -5 0 0.5", "wait 4");
             PlayerUnitScript script = unit.GetComponent<PlayerUnitScript>();
-            Assert.Equal(-5f, script._userClickPosition.x, 1);
-            Assert.True((unit.transform.position - new Vector3(-5, 0, 0)).magnitude < (new Vector3(1, 0, 16) - new Vector3(-5, 0, 0)).magnitude - 4);
+            Assert.Equal("1 16 is not on screen now", game.Do("tap 1 16").Trim());
 
-            game.Do("hold 0 40 0.5");
+            for (int camera = 0; camera < 3; camera++)
+            {
+                // Each in-game camera follows the creeps and has the last one in its view.
+                Vector3 last = GameManager.S_CurrentCamera.WorldToViewportPoint(game.Manager.GetFurthestCreepFromKing().transform.position);
+                Assert.True(last.z > 0 && last.x > 0 && last.x < 1 && last.y > 0 && last.y < 1);
+                // The selection is dropped, so this camera's tap has to make it again.
+                Tracker(game)._targetPlayerUnit = null;
+                // The cameras keep moving, so a user may need a second try on a moving unit.
+                for (int i = 0; i < 3 && Tracker(game)._targetPlayerUnit != unit; i++)
+                    Panned(game, "tap " + At(unit.transform.position));
+                Assert.Same(unit, Tracker(game)._targetPlayerUnit);
+                Assert.True(Tracker(game)._targetPlayerUnitUITracker.activeSelf);
+
+                Vector3 target = unit.transform.position + new Vector3(camera == 1 ? 3 : -3, 0, -4);
+                float distance = (unit.transform.position - target).magnitude;
+                Panned(game, "hold " + At(target) + " 0.5");
+                Assert.True((new Vector3(script._userClickPosition.x, 0, script._userClickPosition.z) - target).magnitude < 1);
+                game.Do("wait 2");
+                Assert.True((unit.transform.position - target).magnitude < distance - 2);
+                game.Do("click CameraButton");
+            }
+
+            Panned(game, "hold 0 40 0.5");
             Assert.True(Tracker(game)._NoMoveErrorSign.activeSelf);
             game.Do("wait 1.1");
             Assert.False(Tracker(game)._NoMoveErrorSign.activeSelf);
@@ -67,12 +91,14 @@ namespace KingdomDefense.Tests
 
             // Paused, the unit and then the creep are tapped; the other creeps fall so the cameras,
             // which follow the creeps, settle on this one before the hold.
-            game.Do("click PauseButton", "tap " + At(first.transform.position));
+            game.Do("click PauseButton");
+            Panned(game, "tap " + At(first.transform.position));
             foreach (GameObject other in game.Manager._CreepLevelUnits.Where(c => c && c != creep))
                 other.GetComponent<GameBaseUnitScript>()._currentHealth = 0;
             creep.GetComponent<GameBaseUnitScript>()._currentHealth = 100000;
-            game.Do("tap " + At(creep.transform.position, 0.2f), "click PauseButton", "wait 4");
-            game.Do("hold " + At(creep.transform.position, 0.2f) + " 0.5");
+            Panned(game, "tap " + At(creep.transform.position, 0.2f));
+            game.Do("click PauseButton", "wait 4");
+            Panned(game, "hold " + At(creep.transform.position, 0.2f) + " 0.5");
             Assert.Same(creep, Tracker(game)._targetEnemyForUnitPlayer);
             Assert.Same(creep, first._closestAttackingEnemy);
             Assert.Same(creep, second._closestAttackingEnemy);
@@ -89,7 +115,9 @@ namespace KingdomDefense.Tests
                 game.Do("wait 0.5");
             GameObject creep = king._attackingEnemyList.First(GameBaseUnitScript.IsAlive);
 
-            game.Do("click PauseButton", "tap " + At(creep.transform.position, 0.2f), "click PauseButton");
+            game.Do("click PauseButton");
+            Panned(game, "tap " + At(creep.transform.position, 0.2f));
+            game.Do("click PauseButton");
             Assert.Same(creep, Tracker(game)._targetEnemyForKing);
             Assert.Same(creep, king._closestAttackingEnemy);
         }
@@ -157,16 +185,14 @@ namespace KingdomDefense.Tests
         }
 
         [Fact]
-        public void DebugFieldsSetTheFactorsAndKillAllNeedsTheDebugFlag()
+        public void HiddenDebugFieldsTakeNoTextAndKillAllNeedsTheDebugFlag()
         {
-            Game game = InLevel("1 16");
+            Game game = Game.New(GameLevelMode.Kid);
+            float factor = GameManager._adjustPlayerUnitHPFactor;
+            Assert.Equal("PlayerUnitHPInputField cannot take text now", game.Do("type PlayerUnitHPInputField 2.5").Trim());
+            Assert.Equal(factor, GameManager._adjustPlayerUnitHPFactor);
 
-            game.Do("type PlayerUnitHPInputField 2.5", "type CreepUnitDamageInputField x");
-            Assert.Equal(2.5f, GameManager._adjustPlayerUnitHPFactor);
-            Assert.Equal(1f, GameManager._adjustCreepAttackDamageFactor);
-            game.Do("type CreepSpawnDamageInputField 0.5");
-            Assert.Equal(0.5f, GameManager._adjustSpawnAttackDamageFactor);
-
+            InLevel(game, "1 16");
             game.Do("click KillAllButton");
             Assert.Contains(game.Manager._CreepLevelUnits, GameBaseUnitScript.IsAlive);
             game.Manager._showExtraDebugInfo = true;

@@ -51,7 +51,7 @@ namespace KingdomDefense.Tests
 
             Assert.Equal(1, game.Player._CurrentLevel);
             Assert.Equal(GameStatusMode.Build, game.Manager._gameStatusMode);
-            Assert.Equal("Complete Level: 1 !!!", game.Text("CompleteLevelPanel/MessageInfoText"));
+            Assert.Contains("CompleteLevelPanel/MessageInfoText: Complete Level: 1 !!!", game.Do("screen"));
             Assert.True(game.Player._totalGoldGainForInterestForScorePurpose > 0);
             game.Do("wait 4");
             GameObject unit = game.Manager._playerUnits[0];
