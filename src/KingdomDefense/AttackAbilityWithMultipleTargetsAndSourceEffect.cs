@@ -83,9 +83,8 @@ namespace KingdomDefense
                             // the per-index reset happens in ResetPosition(index).
                             _elapseTimeList.ForEach(xsens => xsens = 0f);
                             ResetPosition(index);
-                            // Incrementing index here also skips the next target for the rest of
-                            // this pass; the whole volley resets once the last slot fires.
-                            if (++index == _targetEnemyList.Count)
+                            // The whole volley resets once the last slot fires.
+                            if (index + 1 == _targetEnemyList.Count)
                                 ResetPosition();
                         }
                     }

@@ -179,13 +179,17 @@ namespace KingdomDefense
                     anim.SetBool("IsDead", true);
 
                 // stop other sound clip
-                audioSrc.Stop();
+                if (audioSrc)
+                    audioSrc.Stop();
 
                 // play death sound at a specified position
                 if (dieClip)
                 {
-                    audioSrc.volume = 1f;
-                    audioSrc.priority = 0; // this sound should be more important than others
+                    if (audioSrc)
+                    {
+                        audioSrc.volume = 1f;
+                        audioSrc.priority = 0; // this sound should be more important than others
+                    }
                     // PlayClipAtPoint plays from a temporary object, so the sound outlives the
                     // deactivation that follows.
                     AudioSource.PlayClipAtPoint(dieClip, this.transform.position);

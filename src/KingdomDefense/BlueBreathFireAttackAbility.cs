@@ -25,7 +25,7 @@ namespace KingdomDefense {
                     GameBaseUnitScript gameunitscript = enemyObject.GetComponent<GameBaseUnitScript>();
                     if(gameunitscript._isImmunity)
                         continue;
-                    _gameUnitscript.TakeEnemyHealthDamage(enemyObject, 53 * _spellDamageLevelModeFactor * gameunitscript._spellResistance, gameunitscript._attackType);
+                    _gameUnitscript.TakeEnemyHealthDamage(enemyObject, 53 * _spellDamageLevelModeFactor * gameunitscript._spellResistance, _gameUnitscript._attackType);
                     // Reductions are negative; a slow is only applied when the enemy isn't already
                     // slowed by 20% or more, so a stronger slow is never weakened.
                     if (gameunitscript._moveSpeedReduction > -0.2f) {

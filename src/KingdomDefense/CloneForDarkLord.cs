@@ -70,8 +70,8 @@ namespace KingdomDefense
             {
                 tmpGameUnitScript.GetComponent<CloneForDarkLord>().enabled = false;
             }
-            // Near the right edge (x above 8) the clone goes 2 left; otherwise it goes 2 right.
-            // Both clones land on the same x, and xoffset is not used.
+            // Near the right edge (x above 8) the clone goes 2 left and near the left edge 2 right;
+            // otherwise it goes half of xoffset to its own side.
             if (10 - pos.x < 2)
             {
                 pos.x -= 2;
@@ -82,7 +82,7 @@ namespace KingdomDefense
             }
             else
             {
-                pos.x -= -2;
+                pos.x += xoffset / 2;
             }
             tmpGameUnitScript._spellNameList.Clear();
             newClone.transform.position = pos;
@@ -117,7 +117,7 @@ namespace KingdomDefense
                     }
                 }
             }
-            if (_gameManager._player.GetKingScript()._isAttacking)
+            if (_gameManager._player.GetKingScript()._isAttacking && _gameManager._player.GetKingScript()._closestAttackingEnemy == gameObject)
             {
                 _gameManager._player.GetKingScript()._closestAttackingEnemy = null;                
             }

@@ -34,10 +34,9 @@ namespace KingdomDefense {
                 GameObject particle = _multipleParticleOnTargetEffectObjectList[_indexParticleInUse];
                 particle.transform.position = gameunitscript.GetHeadPosition();
 
-                // The index wraps once it reaches Count - 1, so with three pooled effects only
-                // slots 0 and 1 are ever used.
+                // The index wraps once it reaches Count, so the pooled effects are used in turn.
                 _indexParticleInUse++;
-                if (_indexParticleInUse >= _multipleParticleOnTargetEffectObjectList.Count - 1) {
+                if (_indexParticleInUse >= _multipleParticleOnTargetEffectObjectList.Count) {
                     _indexParticleInUse = 0;
                 }
                 // The && terms group before ||: full stun applies below level 23 except on levels
@@ -55,7 +54,7 @@ namespace KingdomDefense {
                 }
 
 
-                _gameUnitscript.TakeEnemyHealthDamage(gameunitscript.gameObject, (_extradamage * gameunitscript._spellResistance), gameunitscript._attackType);
+                _gameUnitscript.TakeEnemyHealthDamage(gameunitscript.gameObject, (_extradamage * gameunitscript._spellResistance), _gameUnitscript._attackType);
             }
         }
 

@@ -17,7 +17,7 @@ namespace KingdomDefense
 	    {
             base.Start();
 
-			_particleOffSet = new Vector3 (0, 0.5f, 1) + _spellDoc.Offset ();
+			_particleOffSet = new Vector3 (0, 0.5f, 1) + (_spellDoc != null ? _spellDoc.Offset () : Vector3.zero);
 
             //instantiate bomb
 	        _spellParticleGameObject =
@@ -41,7 +41,7 @@ namespace KingdomDefense
 			
             //if the chance is sucess, attack start
 			if (_spellDoc != null &&
-				chanceOfAttack <= _spellDoc.ActualValueInDecimal)
+				chanceOfAttack <= _spellDoc.ActualValueInPercentage)
 			{
 				if (_spellDoc != null)
 	            {

@@ -16,8 +16,7 @@ namespace KingdomDefense
 	    {
             base.Start();
 
-	        // Reads _spellDoc before the null fallback below, so a null document throws here.
-	        _particleOffSet = new Vector3(0, 0.5f, 1) + _spellDoc.Offset();
+	        _particleOffSet = new Vector3(0, 0.5f, 1) + (_spellDoc != null ? _spellDoc.Offset() : Vector3.zero);
 
 	        //instantiate bomb
 	        _spellParticleGameObject =

@@ -27,9 +27,7 @@ namespace KingdomDefense
                         continue;
                     }
 
-                    // The document is read before its null check, so the 0.85 fallback can only
-                    // follow a throw.
-                    if (enemyGameUnitScript._spellResistance > (1 - _spellDoc.ActualValueInDecimal))
+                    if (enemyGameUnitScript._spellResistance > (_spellDoc != null ? 1 - _spellDoc.ActualValueInDecimal : 0.85f))
                     {
                         if (_spellDoc != null)
 						{

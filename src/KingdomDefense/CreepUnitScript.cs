@@ -219,7 +219,7 @@ namespace KingdomDefense
 			if (_audioSrc) {
 				_audioSrc.Stop ();
 			}
-			if (_dieClip) {
+			if (_dieClip && _audioSrc) {
 				_audioSrc.volume = 0.2F;
 				_audioSrc.clip = _dieClip;
 				_audioSrc.Play ();

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace KingdomDefense
 {
     /// <summary>
-    /// Reflects each hit back onto the attacker; ranged attackers take 80%.
+    /// Takes each hit in place of the unit's own damage; ranged attackers deal 80%.
     /// </summary>
     class DefenceArmourAbility : DefenseAbility
     {
@@ -40,7 +40,7 @@ namespace KingdomDefense
             //deal damage to enemy as if the enemy is attacking this unit
             if (enemyGameUnit._isRange)
             {
-                // Example: a ranged attack of 50 reflects 40.
+                // Example: a ranged attack of 50 deals 40.
                 healthDamageEnemyTake =
                     enemyGameUnit.TakeEnemyHealthDamage(_gameUnitscript.gameObject, damage * 0.8f, enemyGameUnit._attackType);
             }

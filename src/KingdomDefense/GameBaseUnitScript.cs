@@ -1141,10 +1141,10 @@ namespace KingdomDefense
                         _animationLegacy.Play(GetClipNameByIndex((int)LegacyAnimationState.LAS_IDLE));
                     }
                 }
+                // Also reset when this unit is dead, so the 4-second blocked check does not
+                // compare against a stale position after respawn.
+                _oldPositionIn4Seconcds = gameObject.transform.position;
             }
-            // Also reset when this unit is dead, so the 4-second blocked check does not compare
-            // against a stale position after respawn.
-            _oldPositionIn4Seconcds = gameObject.transform.position;
         }
 
 
@@ -1524,6 +1524,7 @@ namespace KingdomDefense
             _moveSpeedReductionCountDown -= Time.deltaTime;
             _spelledReturnDamagePerAttackCountDown -= Time.deltaTime;
             _attackSpeedReductionCountDown -= Time.deltaTime;
+            _lifeStealCountDown -= Time.deltaTime;
         }
         /// <summary>
         /// Random damage between the low and high hit damage, adjusted by the extra and reduction factors

@@ -70,9 +70,9 @@ namespace KingdomDefense
 			base.Update();
 
 
-			// Regeneration stops once the unit is flagged dead, so a dead leader cannot climb back
-			// above zero health.
-			if (!this._isAlreadyDead_FixBug) {
+			// Regeneration stops once the unit is flagged dead (the IsDead flag on the animator
+			// path), so a dead leader cannot climb back above zero health.
+			if (!this._isAlreadyDead_FixBug && !(_animator && _animator.GetBool ("IsDead"))) {
 				if (_currentHealth < _maxHealth) {
 					// At 4 health points per second and 60 frames per second, each frame adds
 					// about 0.067 health.
@@ -138,15 +138,14 @@ namespace KingdomDefense
 			// one.
 			GameBaseUnitScript._aiTargetedEnemyList.RemoveRange(0, GameBaseUnitScript._aiTargetedEnemyList.Count);
 			// Each spell's particle object is switched back on before the spell is reinitialised.
-			// A null entry would still reach Initialise below.
 			foreach( BaseAbility baseAbility in this._spellManager._spells)
 			{
 				if(baseAbility!=null)
 				{	
 					if(baseAbility._spellParticleGameObject!=null && !baseAbility._spellParticleGameObject.activeSelf)
 						baseAbility._spellParticleGameObject.SetActive(true);
+					baseAbility.Initialise(); 
 				}
-				baseAbility.Initialise(); 
 			}
 			_freezeTime = 0;
 			_attackSpeedExtra = 0.00f;

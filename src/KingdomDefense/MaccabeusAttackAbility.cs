@@ -17,7 +17,7 @@ namespace KingdomDefense {
                     GameBaseUnitScript gameunitscript = enemyObject.GetComponent<GameBaseUnitScript>();
                     if(gameunitscript._isImmunity)
                         continue;
-                    _gameUnitscript.TakeEnemyHealthDamage(enemyObject, attackDamage * gameunitscript._spellResistance, gameunitscript._attackType);
+                    _gameUnitscript.TakeEnemyHealthDamage(enemyObject, attackDamage * gameunitscript._spellResistance, _gameUnitscript._attackType);
                     // Only enemies actually hit lower the damage; immune or dead ones are skipped
                     // without a step.
                     attackDamage -= 20;

@@ -40,8 +40,8 @@ namespace KingdomDefense
 
 		public override void ReadyInAttackIntervalStage()
 		{
-			// The buff can be recast only once both countdowns have gone below -4, that is, at
-			// least 4 seconds after the last buff ran out.
+			// The buff can be recast once either countdown has gone below -4, that is, at least 4
+			// seconds after the last buff ran out; an aura keeps renewing the move countdown.
 			if (_gameUnitscript._moveSpeedCountDown < -4 || _gameUnitscript._attackSpeedCountDown < -4) {
                 _gameUnitscript._moveSpeedCountDown = 37.5f;
 				_gameUnitscript._attackSpeedCountDown = 37.5f;

@@ -11,6 +11,8 @@ namespace KingdomDefense
         protected override void Start()
         {
             _spellDefaultMode = SpellDefaultMode.External;
+            // Nothing is loaded when no particle path is set.
+            if (string.IsNullOrEmpty(_particlePath)) return;
             // Loads the effect from the prefab path set on the component; Resources.Load gives
             // null if the path is wrong.
             _spellParticleGameObject = (GameObject)Instantiate(Resources.Load(_particlePath));
@@ -54,7 +56,8 @@ namespace KingdomDefense
 			base.EndAttackIntervalStage();
 			// The effect is stopped when the attack interval ends, so it does not linger between
 			// attacks.
-			_particleSystemComponent.Stop();
+			if (_particleSystemComponent)
+				_particleSystemComponent.Stop();
 		}
 	}
 }

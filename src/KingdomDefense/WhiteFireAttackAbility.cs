@@ -42,8 +42,8 @@ namespace KingdomDefense
                     {
                         continue;
                     }
-                    // A flat 50 damage times spell resistance, using the target's own attack type.
-                    _gameUnitscript.TakeEnemyHealthDamage(enemy, 50f * targetComponent._spellResistance, targetComponent._attackType);
+                    // A flat 50 damage times spell resistance, using the caster's attack type.
+                    _gameUnitscript.TakeEnemyHealthDamage(enemy, 50f * targetComponent._spellResistance, _gameUnitscript._attackType);
 
                     // Only the first ten enemies get a pooled hit effect; any beyond that still
                     // take damage.

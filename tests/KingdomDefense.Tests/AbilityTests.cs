@@ -99,6 +99,72 @@ namespace KingdomDefense.Tests
             Assert.True(AnyCreep(game, c => c._disabledCountDown > 4f));
         }
 
+        [Fact]
+        public void AreaSpellsHitEachTargetWithTheCastersAttackType()
+        {
+            Game game = Game.New(GameLevelMode.Kid);
+            GameBaseUnitScript paladin = Build(game, "White Fire", "-7 16");
+            GameBaseUnitScript mage = Build(game, "Blue Breath Fire", "-9 16");
+            GameBaseUnitScript pierce = Build(game, "Club Smash", "7 16");
+            GameBaseUnitScript normal = Build(game, "Club Smash", "9 16");
+            pierce._attackType = AttackType.Pierce;
+            normal._attackType = AttackType.Normal;
+
+            // Two targets alike but for their own attack type take the same damage.
+            foreach (BaseAbility spell in new BaseAbility[] { paladin.GetComponent<WhiteFireAttackAbility>(), mage.GetComponent<BlueBreathFireAttackAbility>() })
+            {
+                pierce._currentHealth = normal._currentHealth = normal._maxHealth = pierce._maxHealth;
+                spell._gameUnitscript._aoespelltargetEnemyList.AddRange(new[] { pierce.gameObject, normal.gameObject });
+                spell._gameUnitscript._closestAttackingEnemy = game.Player.GetKingScript().gameObject;
+                spell.Attack();
+                game.Do("wait 2");
+                Assert.True(pierce._currentHealth < pierce._maxHealth);
+                Assert.Equal(pierce._currentHealth, normal._currentHealth, 3);
+            }
+        }
+
+        [Fact]
+        public void CreepSpellsWithoutADocumentTakeTheirDefaultsAndTheirBuffsRunOut()
+        {
+            Game game = Game.New(GameLevelMode.Kid);
+            GameBaseUnitScript unit = Build(game, "Club Smash", "1 16");
+            GameBaseUnitScript enemy = Build(game, "Club Smash", "3 16");
+            unit.AddSpell("LifeSteal", "");
+            unit.AddSpell("CreepIncreaseHPAbility", "");
+            unit.AddSpell("SpellResistance", "");
+            game.Do("wait 0.1");
+            Assert.Equal(0.1f, unit._lifeSteal);
+            Assert.NotNull(unit.GetComponent<CreepIncreaseHPAbility>()._spellParticleGameObject);
+
+            unit._aoespelltargetEnemyList.Add(enemy.gameObject);
+            unit.GetComponent<CreepSpellResistanceAbility>().Attack();
+            Assert.Equal(0.85f, unit._spellResistance, 3);
+
+            unit._lifeStealCountDown = 0.5f;
+            game.Do("wait 1");
+            Assert.Equal(0, unit._lifeSteal);
+        }
+
+        [Fact]
+        public void ACreepDamageSpellOfAHundredPercentHitsOnEveryAttack()
+        {
+            Game game = Game.New(GameLevelMode.Kid);
+            GameBaseUnitScript creep = Build(game, "Club Smash", "1 16");
+            GameBaseUnitScript target = Build(game, "Club Smash", "3 16");
+            creep.AddSpell("CreepIncreaseDamageAttackAbility", "", new SpellDocument { ActualValueInPercentage = 100, ActualValueInDecimal = 1 });
+            game.Do("wait 0.1");
+            creep._closestAttackingEnemy = target.gameObject;
+            target._maxHealth = 100000;
+            target._currentHealth = target._maxHealth;
+
+            for (int i = 0; i < 10; i++)
+            {
+                float health = target._currentHealth;
+                creep.GetComponent<CreepIncreaseDamageAttackAbility>().Attack();
+                Assert.True(target._currentHealth < health);
+            }
+        }
+
         // What the engine logs to standard error (a script's exception, a message with no receiver) while the action runs.
         private static string Logged(System.Action action)
         {

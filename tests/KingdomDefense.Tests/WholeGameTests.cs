@@ -1,5 +1,7 @@
 using System.Linq;
+using System.Reflection;
 using KingdomDefense;
+using UnityEngine;
 using Xunit;
 
 namespace KingdomDefense.Tests
@@ -25,10 +27,12 @@ namespace KingdomDefense.Tests
         {
             Game game = Game.New(GameLevelMode.Kid);
 
-            // The King's regeneration may lift him back above zero health once the game is lost.
             Assert.False(Bot.Play(game, false));
             Assert.True(game.Player._GameOver);
+            // A fallen King regenerates no more.
+            float health = game.Player.GetKingScript()._currentHealth;
             game.Do("wait 5");
+            Assert.True(game.Player.GetKingScript()._currentHealth <= health);
             Assert.Equal("Game Over !!! (Kid Mode)", game.Text("GameOverPanel/HeadingText"));
             Assert.Equal("You have failed your mission. Try again next time.", game.Text("GameOverPanel/DescriptionText"));
         }
@@ -47,6 +51,14 @@ namespace KingdomDefense.Tests
             Assert.NotNull(game.Player._WarLordUnit);
             Assert.Contains(game.Player._WarLordUnit, game.Manager._CreepLevelUnits);
             Assert.Equal(GameStatusMode.InGame, game.Manager._gameStatusMode);
+
+            // With its mana full the War Lord splits into two clones, one on each side.
+            GameObject lord = game.Player._WarLordUnit;
+            CloneForDarkLord cloner = lord.GetComponent<CloneForDarkLord>();
+            typeof(CastAbility).GetField("_currentMana", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(cloner, 45f);
+            cloner.Attack();
+            float[] xs = Engine.SceneObjects().Where(g => g != lord && g.name.StartsWith("WarLordBruce")).Select(g => g.transform.position.x).OrderBy(x => x).ToArray();
+            Assert.Equal(new[] { lord.transform.position.x - 2, lord.transform.position.x + 2 }, xs);
 
             game.Player._WarLordUnit.GetComponent<GameBaseUnitScript>()._currentHealth = 0;
             game.Do("wait 5");
