@@ -107,9 +107,8 @@ public class MoveCircleTest : MonoBehaviour {
 		RaycastHit hit1;
 		Vector3 position1 =this.transform.position;
 		position1.y =1;
-		// The ray starts at the previous orbit position and uses the current position, with y set
-		// to 1, as its direction vector.
-		Ray ray1 =new Ray(rotatePosition,position1);
+		// The ray starts at the current position, with y set to 1, and looks where the unit faces.
+		Ray ray1 =new Ray(position1,this.transform.forward);
 		
 		Debug.DrawRay (position1, this.transform.forward * 50, Color.blue);
 		if(Physics.Raycast (ray1, out hit1, 50f) && hit1.collider.tag=="Player"){
@@ -138,7 +137,6 @@ public class MoveCircleTest : MonoBehaviour {
 		// Asin only gives 0 to π/2, so the branches below move the angle into the correct quadrant
 		// using the signs of x and z.
 		degreeInRad =(float) System.Math.Asin ((double)(sinAngle / rad));
-		degreeInRad+=Time.deltaTime;
 		if (magnitude.x <= 0 && magnitude.z > 0) {
 				degreeInRad = Mathf.PI - degreeInRad;
 		}
@@ -148,6 +146,7 @@ public class MoveCircleTest : MonoBehaviour {
 		else if (magnitude.x > 0 && magnitude.z < 0) {
 			degreeInRad = 2 * Mathf.PI - degreeInRad;
 		}
+		degreeInRad+=Time.deltaTime;
 
 			this.transform.position = new Vector3 (centreTargetPosition.x + Mathf.Cos(degreeInRad) * rad, centreTargetPosition.y, centreTargetPosition.z + Mathf.Sin(degreeInRad) * rad);
 

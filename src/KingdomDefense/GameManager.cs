@@ -935,7 +935,7 @@ namespace KingdomDefense
                 34);
 
             //reset Follow_Camera
-            camera = S_CurrentCamera.transform.position;
+            camera = _FollowCameraInGame.transform.position;
             _FollowCameraInGame.transform.position = new Vector3(
                 camera.x,
                 camera.y,
@@ -3206,7 +3206,6 @@ namespace KingdomDefense
             return string.Format(_creepUnitInfoStr
                 , string.Empty + delimiter
                 , unit.Element("_name").Value + delimiter
-                , unit.Element("_goldCost").Value + delimiter
                 , unit.Element("TotalCreeps").Value + delimiter
                 , unit.Element("BountyValue").Value + delimiter
                 , unit.Element("_maxHealth").Value + delimiter
@@ -3224,6 +3223,7 @@ namespace KingdomDefense
         {
             return string.Format(_unitInfoStr
                 , unit.Element("_name").Value + delimiter
+                , unit.Element("_goldCost").Value + delimiter
                 , unit.Element("_maxHealth").Value + delimiter
                 , unit.Element("_attackDamagePerHitLow").Value + "-" + unit.Element("_attackDamagePerHitHigh").Value + delimiter
                 , string.Format("{0:0.00}", Double.Parse(unit.Element("_attackSpeedPerDamage").Value)) + delimiter
@@ -3501,6 +3501,8 @@ namespace KingdomDefense
             string strAdUnit = "YOUR_ADMOB_BANNER_AD_UNIT_ID";
 
             Debug.Log("Ads Mob:: RequestBanner is called :");
+            if (_bannerView != null)
+                _bannerView.Destroy();
             _bannerView = new BannerView(strAdUnit, AdSize.Banner, AdPosition.BottomRight);
 
             _bannerView.AdClosed += HandleAdClosed;
@@ -3535,6 +3537,7 @@ namespace KingdomDefense
         public void HandleAdFailedToLoadBanner(object sender, AdFailedToLoadEventArgs args)
         {
             Debug.Log("Ads Mob:: Banner Failed to load: " + args.Message);
+            _bannerView.Destroy();
             _bannerView = null;
         }
 

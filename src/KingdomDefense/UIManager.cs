@@ -248,7 +248,7 @@ namespace KingdomDefense
 
 			//get updater way point script
 			if(!_gameManager._updateCameraPositionWithTouch)
-				this._gameManager.GetComponent<UpdateCameraPostionWithTouchScript>();
+				this._gameManager._updateCameraPositionWithTouch = this._gameManager.GetComponent<UpdateCameraPostionWithTouchScript>();
 			
 		}
 

@@ -361,6 +361,7 @@ namespace KingdomDefense{
 					Action an = () => {
 						_isZooming = false;
 						_checkZoomRoutine = null;
+						ResetIsUserAdjustScreen();
 					};
 					
 					// Restarting the timer keeps _isZooming true until 0.4 s after the last pinch

@@ -28,6 +28,9 @@ namespace KingdomDefense.Tests
             Camera menu = game.Manager.StartMenuCamera;
             float fov = menu.fieldOfView;
 
+            // Fingers closing by 2 pixels a frame are only jitter.
+            game.Do("pinch -10");
+            Assert.Equal(fov, menu.fieldOfView);
             game.Do("pinch -60");
             Assert.True(menu.fieldOfView > fov);
             game.Do("pinch 60");

@@ -48,9 +48,8 @@ namespace Assets.Scripts.GameManager
                         _speedTouch1Zoom = Input.GetTouch(1).deltaPosition.magnitude / Input.GetTouch(1).deltaTime;
 
 
-                        // Closing fingers widens the view. With a variance of 5, any shrink of at
-                        // least 4 pixels counts as a pinch in, so small jitter falls to the
-                        // zoom-in branch below.
+                        // Closing fingers widens the view. With a variance of 5, a shrink or a
+                        // spread of at least 4 pixels counts, so small jitter changes nothing.
                         if ((_touchDeltaZoom + _varianceInDistancesZoom <= 1) && _speedTouch0Zoom > _minPinchSpeedZoom && _speedTouch1Zoom > _minPinchSpeedZoom)
                         {
                             // The field of view is always kept between 15 and 90 degrees;
@@ -59,7 +58,7 @@ namespace Assets.Scripts.GameManager
                         }
                         // Each frame that passes moves the view by _speedZoom degrees, so holding
                         // the pinch keeps zooming until it hits the clamp.
-                        if (_touchDeltaZoom + _varianceInDistancesZoom > 1 && _speedTouch0Zoom > _minPinchSpeedZoom && _speedTouch1Zoom > _minPinchSpeedZoom)
+                        if (_touchDeltaZoom - _varianceInDistancesZoom >= -1 && _speedTouch0Zoom > _minPinchSpeedZoom && _speedTouch1Zoom > _minPinchSpeedZoom)
                         {
                             selectedCamera.fieldOfView = Mathf.Clamp(selectedCamera.fieldOfView - 1 * _speedZoom, 15, 90);
 
