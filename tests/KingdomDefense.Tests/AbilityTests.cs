@@ -123,34 +123,46 @@ namespace KingdomDefense.Tests
             }
         }
 
+        // A Kid level just begun: the unit built at 1 16, and a creep of the level.
+        private static GameBaseUnitScript LevelCreep(Game game, out GameBaseUnitScript unit)
+        {
+            unit = Build(game, "Club Smash", "1 16");
+            game.Do("click StartGameLevelButton", "wait 2");
+            return Creeps(game).First(c => c._currentHealth > 0);
+        }
+
         [Fact]
         public void CreepSpellsWithoutADocumentTakeTheirDefaultsAndTheirBuffsRunOut()
         {
             Game game = Game.New(GameLevelMode.Kid);
-            GameBaseUnitScript unit = Build(game, "Club Smash", "1 16");
-            GameBaseUnitScript enemy = Build(game, "Club Smash", "3 16");
-            unit.AddSpell("LifeSteal", "");
-            unit.AddSpell("CreepIncreaseHPAbility", "");
-            unit.AddSpell("SpellResistance", "");
-            game.Do("wait 0.1");
-            Assert.Equal(0.1f, unit._lifeSteal);
-            Assert.NotNull(unit.GetComponent<CreepIncreaseHPAbility>()._spellParticleGameObject);
+            GameBaseUnitScript enemy;
+            GameBaseUnitScript creep = LevelCreep(game, out enemy);
+            string log = Logged(() =>
+            {
+                creep.AddSpell("LifeSteal", "");
+                creep.AddSpell("CreepIncreaseHPAbility", "");
+                creep.AddSpell("SpellResistance", "");
+                game.Do("wait 0.1");
+            });
+            Assert.DoesNotContain("Exception", log);
+            Assert.Equal(0.1f, creep._lifeSteal);
+            Assert.NotNull(creep.GetComponent<CreepIncreaseHPAbility>()._spellParticleGameObject);
 
-            unit._aoespelltargetEnemyList.Add(enemy.gameObject);
-            unit.GetComponent<CreepSpellResistanceAbility>().Attack();
-            Assert.Equal(0.85f, unit._spellResistance, 3);
+            creep._aoespelltargetEnemyList.Add(enemy.gameObject);
+            creep.GetComponent<CreepSpellResistanceAbility>().Attack();
+            Assert.Equal(0.85f, creep._spellResistance, 3);
 
-            unit._lifeStealCountDown = 0.5f;
+            creep._lifeStealCountDown = 0.5f;
             game.Do("wait 1");
-            Assert.Equal(0, unit._lifeSteal);
+            Assert.Equal(0, creep._lifeSteal);
         }
 
         [Fact]
         public void ACreepDamageSpellOfAHundredPercentHitsOnEveryAttack()
         {
             Game game = Game.New(GameLevelMode.Kid);
-            GameBaseUnitScript creep = Build(game, "Club Smash", "1 16");
-            GameBaseUnitScript target = Build(game, "Club Smash", "3 16");
+            GameBaseUnitScript target;
+            GameBaseUnitScript creep = LevelCreep(game, out target);
             creep.AddSpell("CreepIncreaseDamageAttackAbility", "", new SpellDocument { ActualValueInPercentage = 100, ActualValueInDecimal = 1 });
             game.Do("wait 0.1");
             creep._closestAttackingEnemy = target.gameObject;
